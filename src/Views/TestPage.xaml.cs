@@ -1,0 +1,50 @@
+using System;
+using Xamarin.Essentials;
+using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
+
+namespace GARVEDOR.Views
+{
+	[XamlCompilation(XamlCompilationOptions.Compile)]
+	public partial class TestPage : ContentPage
+	{
+		public TestPage()
+		{
+			InitializeComponent ();
+            // Shows the agreement number saved by the last search, so it survives app restarts; it
+            // is empty until a search has run.
+            LabelAmount.Text = Xamarin.Essentials.Preferences.Get("app_AddressID", ""); ;
+            
+        }
+
+        void ButtonSearch_Clicked(System.Object sender, System.EventArgs e)
+        {
+            LabelName.Text = "J. Q. Sample";
+            LabelMessage.Text = "Total amount payable";
+
+
+
+            // Text is null before anything is typed, so an empty string is stored instead; the
+            // entry caps input at 12 characters.
+            Xamarin.Essentials.Preferences.Set("app_AddressID", xxx.Text ?? string.Empty);
+            LabelAmount.Text = Xamarin.Essentials.Preferences.Get("app_AddressID", ""); ;
+        }
+         void ButtonVisa_Clicked(System.Object sender, System.EventArgs e)
+        {
+
+        }
+
+        async void ButtonPayGo_Clicked(System.Object sender, System.EventArgs e)
+        {
+            // Event handlers must return void, so this is async void and awaits the browser
+            // launch.
+            await Browser.OpenAsync("http://paygo.lk", BrowserLaunchMode.SystemPreferred);
+
+        }
+
+        void ButtonMaster_Clicked(System.Object sender, System.EventArgs e)
+        {
+        }
+    }
+    
+}
