@@ -4,7 +4,7 @@ namespace GARVEDOR
     {    
         //Application setting details
         public static string DialogTitle = "Northwind Media TV";
-        public static string BaseURI = "http://203.0.113.10:7817/api/";
+        public static string BaseURI = System.Environment.GetEnvironmentVariable("SELFCARE_API_URI") ?? "http://203.0.113.10:7817/api/";
         public static string CompanyShortName = "Northwind Media";
         public static string CompanyLongName = "Northwind Media Services Company";
         public static string CompanyWelcomeNmae = "Northwind Media";
