@@ -32,5 +32,13 @@ namespace GARVEDOR.Views
         {
             this.Navigation.PushAsync(new ServiceTicketPage());
         }
+        private void ButtonContract_Clicked(object sender, EventArgs e)
+        {
+            this.Navigation.PushAsync(new ContractPage());
+        }
+        private void ButtonPaymentOption_Clicked(object sender, EventArgs e)
+        {
+            this.Navigation.PushAsync(new PaymentOptionPage());
+        }
     }
 }
