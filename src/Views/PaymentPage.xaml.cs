@@ -90,7 +90,7 @@ namespace GARVEDOR.Views
         {
             styledActivityIndicator.IsRunning = true;
             if (LabelAmount.Text == "") { styledActivityIndicator.IsRunning = false; DisplayAlert(Constants.DialogTitle, "Please check your due before pay online ", "OK"); return; }
-            string URL = "http://selfcare.example/Payment.aspx?" + "SubscriberName=" + Uri.EscapeDataString(Preferences.Get("app_CustomerName","Not Registerd Customer...") ?? "")
+            string URL = "https://selfcare.example/Payment.aspx?" + "SubscriberName=" + Uri.EscapeDataString(Preferences.Get("app_CustomerName","Not Registerd Customer...") ?? "")
                     + "&SubscriberDue=" + Uri.EscapeDataString(LabelAmount.Text ?? "")
                     + "&SubscriberID=" + Uri.EscapeDataString(Preferences.Get("app_AgreementID", "0") ?? "")   //Agreement ID
                     + "&AgreementNo=" + Uri.EscapeDataString(Preferences.Get("app_AgreementNo", "0") ?? "");

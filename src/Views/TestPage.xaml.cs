@@ -38,7 +38,7 @@ namespace GARVEDOR.Views
         {
             // Event handlers must return void, so this is async void and awaits the browser
             // launch.
-            await Browser.OpenAsync("http://paygo.lk", BrowserLaunchMode.SystemPreferred);
+            await Browser.OpenAsync("https://paygo.lk", BrowserLaunchMode.SystemPreferred);
 
         }
 

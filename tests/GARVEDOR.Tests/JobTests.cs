@@ -100,7 +100,14 @@ namespace GARVEDOR.Tests
 
             screen = Run("tap Check Current Due", "tap Pay Online");
             Assert.StartsWith("== PaymentWebPage", screen);
-            Assert.Contains("web http://selfcare.example/Payment.aspx?SubscriberName=Maya%20Perera&SubscriberDue=2200.00&SubscriberID=1002&AgreementNo=7654321", screen);
+            Assert.Contains("web https://selfcare.example/Payment.aspx?SubscriberName=Maya%20Perera&SubscriberDue=2200.00&SubscriberID=1002&AgreementNo=7654321", screen);
+        }
+
+        [Fact]
+        public void TestPagePayGoOpensTheGatewayOverHttps()
+        {
+            Phone.Open("TestPage");
+            Assert.Contains("BROWSER https://paygo.lk\n", Run("tap paygo"));
         }
     }
 
