@@ -38,16 +38,16 @@ namespace GARVEDOR.Views
 
             try
             {
-                var _httpClient = new HttpClient();
+                using var _httpClient = new HttpClient();
                 _httpClient.BaseAddress = new Uri(Constants.BaseURI);
                 _httpClient.DefaultRequestHeaders.Add("Authorization", "Basic YOUR_ACCESS_TOKEN");
 
-                HttpRequestMessage _httpRequestMessage = new HttpRequestMessage(HttpMethod.Post, "SelfCareSubscriberDue");
+                using HttpRequestMessage _httpRequestMessage = new HttpRequestMessage(HttpMethod.Post, "SelfCareSubscriberDue");
                 FormUrlEncodedContent fdata = new FormUrlEncodedContent(new[] {
                         new KeyValuePair<string, string>("AgreementID",AgreementID) });
 
                 _httpRequestMessage.Content = fdata;
-                HttpResponseMessage result = await _httpClient.SendAsync(_httpRequestMessage);
+                using HttpResponseMessage result = await _httpClient.SendAsync(_httpRequestMessage);
                 
                 if (result.IsSuccessStatusCode)
                 {

@@ -57,11 +57,11 @@ namespace GARVEDOR.Views
             {
                 // The body is form-url-encoded, not JSON, with fields AgreementNo and MobileNo
                 // posted to SelfCareSubscriber under the base address.
-                var client = new HttpClient();
+                using var client = new HttpClient();
                 client.BaseAddress = new Uri(Constants.BaseURI);
                 client.DefaultRequestHeaders.Add("Authorization", "Basic <API_CREDENTIALS>");
 
-                var request = new HttpRequestMessage(HttpMethod.Post, "SelfCareSubscriber");
+                using var request = new HttpRequestMessage(HttpMethod.Post, "SelfCareSubscriber");
                 var collection = new[] {
                     new KeyValuePair<string, string>("AgreementNo", AgreementNoEntry.Text.ToString()),
                     new KeyValuePair<string, string>("MobileNo", MobileNoEntry.Text.ToString())
@@ -70,7 +70,7 @@ namespace GARVEDOR.Views
                 var content = new FormUrlEncodedContent(collection);
                 request.Content = content;
 
-                var response = await client.SendAsync(request);
+                using var response = await client.SendAsync(request);
 
                 if (response.IsSuccessStatusCode)
                 {

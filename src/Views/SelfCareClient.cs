@@ -22,12 +22,12 @@ namespace GARVEDOR.Views
             string message;
             try
             {
-                var _httpClient = new HttpClient();
+                using var _httpClient = new HttpClient();
                 _httpClient.BaseAddress = new Uri(Constants.BaseURI);
                 _httpClient.DefaultRequestHeaders.Add("Authorization", "Basic YOUR_ACCESS_TOKEN");
 
                 FormUrlEncodedContent fdata = new FormUrlEncodedContent(fields.Select(f => new KeyValuePair<string, string>(f.Key, f.Value)));
-                HttpResponseMessage result = await _httpClient.PostAsync(name, fdata);
+                using HttpResponseMessage result = await _httpClient.PostAsync(name, fdata);
 
                 if (result.IsSuccessStatusCode)
                 {
