@@ -34,7 +34,7 @@ namespace GARVEDOR.Views
 
             // Only a minimum length is checked here; the entry itself caps the agreement number at
             // 12 characters.
-            if (AgreementNoEntry.Text.Length < Constants.AgreementNoLenth)
+            if (AgreementNoEntry.Text.Length < Constants.AgreementNoLength)
             {
                 await DisplayAlert(Constants.DialogTitle, "Please enter valid Agreement Number", "OK");
                 return;
