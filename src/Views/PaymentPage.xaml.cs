@@ -43,10 +43,8 @@ namespace GARVEDOR.Views
                 _httpClient.DefaultRequestHeaders.Add("Authorization", "Basic YOUR_ACCESS_TOKEN");
 
                 using HttpRequestMessage _httpRequestMessage = new HttpRequestMessage(HttpMethod.Post, "SelfCareSubscriberDue");
-                FormUrlEncodedContent fdata = new FormUrlEncodedContent(new[] {
+                _httpRequestMessage.Content = new FormUrlEncodedContent(new[] {
                         new KeyValuePair<string, string>("AgreementID",AgreementID) });
-
-                _httpRequestMessage.Content = fdata;
                 using HttpResponseMessage result = await _httpClient.SendAsync(_httpRequestMessage);
                 
                 if (result.IsSuccessStatusCode)
@@ -75,7 +73,7 @@ namespace GARVEDOR.Views
             {
                 styledActivityIndicator.IsRunning = false;
                 await DisplayAlert(Constants.DialogTitle, "Exception : Please contact Service Provider", "OK");
-            };
+            }
         }
 
         // Clear Error/Message

@@ -1,4 +1,3 @@
-using GARVEDOR.Views;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 

@@ -63,12 +63,11 @@ namespace GARVEDOR.Views
 
                 using var request = new HttpRequestMessage(HttpMethod.Post, "SelfCareSubscriber");
                 var collection = new[] {
-                    new KeyValuePair<string, string>("AgreementNo", AgreementNoEntry.Text.ToString()),
-                    new KeyValuePair<string, string>("MobileNo", MobileNoEntry.Text.ToString())
+                    new KeyValuePair<string, string>("AgreementNo", AgreementNoEntry.Text),
+                    new KeyValuePair<string, string>("MobileNo", MobileNoEntry.Text)
                 };
 
-                var content = new FormUrlEncodedContent(collection);
-                request.Content = content;
+                request.Content = new FormUrlEncodedContent(collection);
 
                 using var response = await client.SendAsync(request);
 

@@ -13,7 +13,7 @@ namespace GARVEDOR.Views
 			InitializeComponent ();
             // Shows the agreement number saved by the last search, so it survives app restarts; it
             // is empty until a search has run.
-            LabelAmount.Text = Xamarin.Essentials.Preferences.Get("app_AddressID", "");
+            LabelAmount.Text = Preferences.Get("app_AddressID", "");
             
         }
 
@@ -26,8 +26,8 @@ namespace GARVEDOR.Views
 
             // Text is null before anything is typed, so an empty string is stored instead; the
             // entry caps input at 12 characters.
-            Xamarin.Essentials.Preferences.Set("app_AddressID", AgreementNoEntry.Text ?? string.Empty);
-            LabelAmount.Text = Xamarin.Essentials.Preferences.Get("app_AddressID", "");
+            Preferences.Set("app_AddressID", AgreementNoEntry.Text ?? string.Empty);
+            LabelAmount.Text = Preferences.Get("app_AddressID", "");
         }
          void ButtonVisa_Clicked(System.Object sender, System.EventArgs e)
         {
